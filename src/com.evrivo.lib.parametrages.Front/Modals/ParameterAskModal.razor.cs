@@ -21,6 +21,7 @@ namespace com.evrivo.lib.parametrages.Front.Modals
         }
         [Parameter]
         public EventCallback<bool> IsShownChanged { get; set; }
+        [Parameter]
         public System.Action? Validation { get; set; }
         #endregion
       

@@ -1,0 +1,12 @@
+namespace com.evrivo.lib.parametrages.Back.Enum
+{
+    public enum EParameterType
+    {
+        String,
+        Int,
+        Decimal,
+        HexaColor,
+        Entity,
+        Document
+    }
+}

@@ -1,0 +1,13 @@
+namespace com.evrivo.lib.parametrages.Commons.Enum
+{
+    public enum EParameterExceptionType
+    {
+        Internal,
+        Configuration,
+        Intern,
+        DatabaseMappingError,
+        Network,
+        BUSINESS,
+        WrongConfiguration
+    }
+}
