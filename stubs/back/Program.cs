@@ -1,6 +1,5 @@
-// Stand-in for the parametrage back end server: serves the calls of ParameterFrontService from
-// memory, seeded at start from data.json (entity types by full name with their headers, ChildsData
-// and rows; documents, whose id is their position from 1).
+// Stand-in for the parametrage back end server: serves ParameterFrontService's calls from memory,
+// seeded from data.json. A document's id is its position from 1.
 using System.Text.Json;
 using System.Text.Json.Nodes;
 
@@ -19,10 +18,7 @@ string Label(JsonNode header, JsonNode value) => value is null ? ""
 
 app.Use(async (context, next) =>
 {
-    try
-    {
-        await next();
-    }
+    try { await next(); }
     catch (Exception e)
     {
         context.Response.StatusCode = 400;

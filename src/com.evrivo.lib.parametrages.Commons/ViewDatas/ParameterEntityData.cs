@@ -6,7 +6,6 @@ namespace com.evrivo.lib.parametrages.Commons.ViewDatas
     public class ParameterEntityData<TEntity>
     {
         public TEntity Entity { get; set; }
-        /// <summary>Header Name -> text shown for an Entity or Document value.</summary>
         public Dictionary<string, string> ForeignData { get; set; } = new();
 
         public object GetPropertyValue(string name)

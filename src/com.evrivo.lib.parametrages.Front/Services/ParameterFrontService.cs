@@ -9,15 +9,10 @@ using com.evrivo.lib.parametrages.Commons.ViewDatas;
 
 namespace com.evrivo.lib.parametrages.Front.Services
 {
-    /// <summary>
-    /// Calls the parametrage back end, whose address is the HttpClient's BaseAddress.
-    /// </summary>
     public class ParameterFrontService
     {
-        #region Vars
         private static readonly JsonSerializerOptions _options = new(JsonSerializerDefaults.Web) { Converters = { new JsonStringEnumConverter() } };
         private readonly HttpClient _httpClient;
-        #endregion
 
         public ParameterFrontService(HttpClient httpClient)
         {
@@ -30,12 +25,9 @@ namespace com.evrivo.lib.parametrages.Front.Services
             return Send<ParameterHeaderData>(HttpMethod.Get, "header/" + typeof(TEntity).FullName);
         }
 
-        /// <summary>
-        /// The rows of TEntity, or with a childPropertyName only those whose childPropertyName is parentId.
-        /// </summary>
         public Task<List<ParameterEntityData<TEntity>>> GetParameterEntityDatas<TEntity>(string childPropertyName = null, int parentId = 0)
         {
-            var query = childPropertyName is null ? "" : $"?child={Uri.EscapeDataString(childPropertyName)}&parent={parentId}";
+            var query = childPropertyName is null ? "" : $"?child={childPropertyName}&parent={parentId}";
             return Send<List<ParameterEntityData<TEntity>>>(HttpMethod.Get, "data/" + typeof(TEntity).FullName + query);
         }
 
@@ -49,7 +41,6 @@ namespace com.evrivo.lib.parametrages.Front.Services
             return Send<JsonElement>(HttpMethod.Delete, $"data/{typeof(TEntity).FullName}/{id}");
         }
 
-        /// <returns>The id of the stored document.</returns>
         public Task<int> Upload(string fileName, Stream content)
         {
             return Send<int>(HttpMethod.Post, "document", new MultipartFormDataContent { { new StreamContent(content), "file", fileName } });
