@@ -11,10 +11,10 @@ JsonNode Type(string name) => data["types"][name] ?? throw new KeyNotFoundExcept
 JsonArray Rows(string type) => Type(type)["rows"].AsArray();
 JsonArray Headers(string type) => Type(type)["headers"].AsArray();
 JsonNode Value(JsonNode row, string propertyName) => row[JsonNamingPolicy.CamelCase.ConvertName(propertyName)];
-JsonNode Row(string type, int id) => Rows(type).First(r => (int)r["id"] == id);
+JsonNode Row(string type, int id) => Rows(type).FirstOrDefault(r => (int)r["id"] == id);
 string Label(JsonNode header, JsonNode value) => value is null ? ""
     : (string)header["eParameterType"] == "Document" ? (string)documents[(int)value - 1]["name"]
-    : (string)Row((string)header["entityType"], (int)value)[(string)header["label"]];
+    : (string)Row((string)header["entityType"], (int)value)?[(string)header["label"]];
 
 app.Use(async (context, next) =>
 {
