@@ -66,7 +66,7 @@ public class Tests : BunitContext
         cut.WaitForAssertion(() => Assert.Contains("Le champ Nom est requis.", cut.Markup));
         Assert.Equal(2, (await _service.GetParameterEntityDatas<Country>()).Count);
         Click(cut, "button", "Ok");
-        cut.InvokeAsync(() => cut.Find(".edit-modal-input-container-input input").Change("Espagne"));
+        await cut.InvokeAsync(() => cut.Find(".edit-modal-input-container-input input").Change("Espagne"));
         Click(cut, "button", "Valider");
         cut.WaitForAssertion(() => Assert.Contains("Espagne", cut.Find("table").TextContent));
         Assert.Equal(3, (await _service.GetParameterEntityDatas<Country>()).Count);
