@@ -40,14 +40,14 @@ namespace com.evrivo.lib.parametrages.Front.Components
             try
             {
                 _headerData = await ParameterFrontService.GetParameterHeaderData<TPrimaryEntity>();
-                string ChildEntityTypeName = typeof(TSecondaryEntity).FullName;
+                string childEntityTypeName = typeof(TSecondaryEntity).FullName;
                 string childPropertyName;
                 // ChildsData is keyed by the child type's full name. A missing key means the
                 // parent is not configured for this child type, and that raises a business error.
-                if (!_headerData.ChildsData.TryGetValue(ChildEntityTypeName, out childPropertyName))
+                if (!_headerData.ChildsData.TryGetValue(childEntityTypeName, out childPropertyName))
                 {
                     throw new ParametrableFrontException(
-                        new ParametrableExceptionHandler() { Type = EParameterExceptionType.BUSINESS, Message = "L'entité " + typeof(TPrimaryEntity).FullName + " n'est pas configuré comme parente de " + ChildEntityTypeName, StackTrace = new StackTrace().ToString() }
+                        new ParametrableExceptionHandler() { Type = EParameterExceptionType.BUSINESS, Message = "L'entité " + typeof(TPrimaryEntity).FullName + " n'est pas configuré comme parente de " + childEntityTypeName, StackTrace = new StackTrace().ToString() }
                     );
                 }
                 // Stays null when configuration fails, so the child grid then gets no
@@ -66,7 +66,7 @@ namespace com.evrivo.lib.parametrages.Front.Components
             // Refresh the child grid before raising Change, so a listener of this component sees
             // children that match the updated parents.
             await _secondaryParameter.Reload();
-            await Onchange();
+            await OnChange();
         }
         /// <summary>
         /// Runs on row selection, so the child grid follows the newly bound _selectedEntity. Change
@@ -76,7 +76,7 @@ namespace com.evrivo.lib.parametrages.Front.Components
         {
             await _secondaryParameter.Reload();
         }
-        private async Task Onchange()
+        private async Task OnChange()
         {
             await Change.InvokeAsync();
         }
