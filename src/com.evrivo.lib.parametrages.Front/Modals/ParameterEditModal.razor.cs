@@ -57,13 +57,13 @@ namespace com.evrivo.lib.parametrages.Front.Modals
 
             // Checks every required header, including ones not shown in the form. A value counts
             // as missing when it is null or its ToString() is empty.
-            foreach (var inputCont in HeaderData.EntityHeaders.Where(e => e.IsRequired))
+            foreach (var header in HeaderData.EntityHeaders.Where(e => e.IsRequired))
             {
-                var prop = Data.GetPropertyValue(inputCont.PropertyName);
+                var prop = Data.GetPropertyValue(header.PropertyName);
 
                 if (prop is null || prop.ToString().IsNullOrEmpty())
                 {
-                    reponse.Add("Le champ " + inputCont.Name + " est requis.");
+                    reponse.Add("Le champ " + header.Name + " est requis.");
                 }
             }
 
